@@ -188,6 +188,7 @@ public class SatelliteRouteScript : MonoBehaviour
 		}
 		
 		//Once we exit loop, distanceToEnd < maxDistance from intended destination, we need to make one more connection and jump meets conditions to end the connection loop
+		satellitePoints.Add(currentSatellite);
 		if(satellitePoints.Count > 1)
 		{
 			renderPath(start, end, satellitePoints, lr);

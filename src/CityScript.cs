@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using System.IO;
+using System.Globalization;
 using UnityEngine.UI;
 
 public class CityScript : MonoBehaviour
@@ -191,8 +192,8 @@ public class CityScript : MonoBehaviour
 			string[] csvdata = headlessLines[i];
 			city c = new city();
 			c.name = csvdata[0];
-			c.lat = float.Parse(csvdata[1]);
-			c.lng = float.Parse(csvdata[2]);
+			c.lat = float.Parse(csvdata[1], CultureInfo.InvariantCulture);
+			c.lng = float.Parse(csvdata[2], CultureInfo.InvariantCulture);
 			c.country = csvdata[3];
 			c.full = csvdata[4];
 			

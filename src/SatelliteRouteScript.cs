@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -121,6 +122,7 @@ public class SatelliteRouteScript : MonoBehaviour
 		
 		// The last point is set explicitly because t stops short of 1 after 199 steps.
 		LineRenderGCP.SetPosition(199, d.location);
+		lengthGCP += Vector3.Distance(nextPoint, d.location);
 	}
 	
 	
@@ -176,11 +178,11 @@ public class SatelliteRouteScript : MonoBehaviour
 
 			satellitePoints.Add(currentSatellite);
 			// Visited satellites are removed so that the route cannot revisit them.
-			totalSatellites.Remove(currentSatellite);
+			totalSatellites.Remove(nextSatellite);
 			
 			currentSatellite = nextSatellite; //new sat
 			
-			satellitesToCheck = (totalSatellites.OrderBy(t => Vector3.Distance(t.transform.position, currentSatellite.transform.position))).Take(nClosest).ToArray(); //get all sats in that radius including itself.
+			satellitesToCheck = (totalSatellites.OrderBy(t => customDistanceMask(t.transform.position, currentSatellite.transform.position))).Take(nClosest).ToArray(); //get all sats in that radius.
 			nextSatellite = (satellitesToCheck.OrderBy(t => calcAngle(currentSatellite.transform.position, t.transform.position, end.location))).ToArray()[0]; //add the angle check for next loop
 			
 			maxDistanceConnectable = Mathf.Abs(currentSatellite.data.alt / 10 / Mathf.Sin(((float) 40*(Mathf.PI/180)))); //recalc for next
@@ -189,7 +191,7 @@ public class SatelliteRouteScript : MonoBehaviour
 		
 		//Once we exit loop, distanceToEnd < maxDistance from intended destination, we need to make one more connection and jump meets conditions to end the connection loop
 		satellitePoints.Add(currentSatellite);
-		if(satellitePoints.Count > 1)
+		if(satellitePoints.Count > 0)
 		{
 			renderPath(start, end, satellitePoints, lr);
 		}
@@ -278,14 +280,12 @@ public class SatelliteRouteScript : MonoBehaviour
 
 		string fileName = Application.streamingAssetsPath + "/" + "output.csv";
 		
-		// The first call only creates the header, so that route is not logged; rows begin with the
-		// next call.
+		// The first call creates the header before its row is appended.
 		if(!(File.Exists(fileName)))
 		{
 			StreamWriter w = new StreamWriter(fileName, false);
 			w.WriteLine("Time Since Program Start(s),Time Since Search Start(s),Start Location,SLong,SLat,End Location,ELong,ELat,Hop Count,GCP Distance(km),Route Distance(km),Time Taken(ms)"); //write new header
 			w.Close();	
-			return;
 		}
 		
 		
@@ -298,7 +298,7 @@ public class SatelliteRouteScript : MonoBehaviour
 		// Delay in ms = km / 299792.45 km/s × 1000; for 10000 km it gives about 33.4.
 		float timeTaken = ((float)iDistance/((float)299792450)*1000000);
 		
-		tsw.WriteLine(Time.timeSinceLevelLoad.ToString() + "," + timeSinceButton.ToString() + "," + start.country+" "+start.name + "," + start.lng.ToString() + "," + start.lat.ToString() + "," + end.country+" "+end.name + "," + end.lng.ToString() + "," + end.lat.ToString() + "," + satellitePoints.Count.ToString() + "," + gcpDistance + "," + iDistance + "," + timeTaken);//write below header
+		tsw.WriteLine(Time.timeSinceLevelLoad.ToString(CultureInfo.InvariantCulture) + "," + timeSinceButton.ToString(CultureInfo.InvariantCulture) + "," + start.country+" "+start.name + "," + start.lng.ToString(CultureInfo.InvariantCulture) + "," + start.lat.ToString(CultureInfo.InvariantCulture) + "," + end.country+" "+end.name + "," + end.lng.ToString(CultureInfo.InvariantCulture) + "," + end.lat.ToString(CultureInfo.InvariantCulture) + "," + (satellitePoints.Count-1).ToString() + "," + gcpDistance + "," + iDistance + "," + timeTaken.ToString(CultureInfo.InvariantCulture));//write below header
 		tsw.Close();
 		
 	}

@@ -41,7 +41,7 @@ public class SatelliteScript : MonoBehaviour
 			
 			// Field 7 of a split TLE line two is the mean motion in revolutions per day, used here
 			// as the speed input.
-			velocityKilometreSecond = float.Parse(tle2[7]);
+			velocityKilometreSecond = float.Parse(tle2[7], System.Globalization.CultureInfo.InvariantCulture);
 			tle_found = true;
 		}
 		

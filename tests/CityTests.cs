@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -47,5 +48,31 @@ public class CityTests
 		Assert.Equal(new[] { "Paris", "Lyon", "Marseille" }, Texts(route.startDropdown));
 		Assert.Equal(4, route.startIndex);
 		Assert.Equal("foundEnd\nfoundEnd\nfoundStart\nfoundStart\n", printed);
+	}
+
+	[Fact]
+	public void NumbersAreReadAndLoggedAlikeWhereTheLocaleUsesADecimalComma()
+	{
+		CultureInfo before = CultureInfo.CurrentCulture;
+		CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		comma.NumberFormat.NumberGroupSeparator = ".";
+		CultureInfo.CurrentCulture = comma;
+		try
+		{
+			Play.Start();
+			Assert.Equal(15.064f / 240, UnityEngine.Object.FindObjectsOfType<SatelliteScript>().Single(s => s.data.oname == "STARLINK-1001").speed, 5);
+			Host.Run("CityScript DynamicCityDropdownSetupEnd 3");
+			Host.Run("SatelliteRouteScript dropdownGo");
+			Host.Run("wait 1.5");
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = before;
+		}
+
+		Assert.Equal(51.5074f, Play.Find<SatelliteRouteScript>().groundStations[0].lat);
+		Assert.Equal(12, Play.Output()[1].Split(',').Length);
+		Assert.Contains(",GB London,-0.1278,51.5074,ES Madrid,-3.7038,40.4168,", Play.Output()[1]);
 	}
 }

@@ -11,14 +11,14 @@ static class Play
 {
 	public static string Folder;
 
-	public static void Start(string controls = "2")
+	public static void Start(string controls = "2", string minimumDistance = "300")
 	{
 		Folder = Directory.CreateTempSubdirectory("satellites").FullName;
 		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "StreamingAssets")))
 		{
 			File.Copy(file, Path.Combine(Folder, Path.GetFileName(file)));
 		}
-		File.WriteAllText(Path.Combine(Folder, "config.txt"), "cities:cities.csv\nminimumDistance:300\ncontrols:" + controls + "\n");
+		File.WriteAllText(Path.Combine(Folder, "config.txt"), "cities:cities.csv\nminimumDistance:" + minimumDistance + "\ncontrols:" + controls + "\n");
 		Host.BuildScene(Folder);
 		Engine.Frame(Host.FrameTime);
 	}

@@ -14,7 +14,7 @@ public class RouteTests
 	[Fact]
 	public void SearchDrawsRoutesBothWaysAndLogsThem()
 	{
-		Play.Start();
+		Play.Start(minimumDistance: "0");
 		SatelliteRouteScript route = Play.Find<SatelliteRouteScript>();
 		Vector3 london = route.groundStations[0].location;
 		Host.Run("CityScript DynamicCityDropdownSetupEnd 3");
@@ -33,15 +33,16 @@ public class RouteTests
 		Play.Near(london, to[0]);
 		Play.Near(madrid, to[^1]);
 		Assert.All(to[1..^1], p => Assert.Equal(695, p.magnitude, 0));
+		Assert.Equal(to.Length, to.Distinct().Count());
 		Assert.True(Vector3.Distance(to[^2], madrid) < 55 / Mathf.Sin(40 * Mathf.PI / 180));
 		Vector3[] from = Points(route.LineRenderFrom);
 		Play.Near(madrid, from[0]);
 		Play.Near(london, from[^1]);
 		string[] output = Play.Output();
 		Assert.StartsWith("Time Since Program Start(s),", output[0]);
-		Assert.Equal(6, output.Length);
-		Assert.All(output.Skip(1), row => Assert.Contains(",1256,", row));
-		Assert.Contains(output, row => row.Contains(",GB London,-0.1278,51.5074,ES Madrid,-3.7038,40.4168," + to.Length + ","));
+		Assert.Equal(7, output.Length);
+		Assert.All(output.Skip(1), row => Assert.Contains(",1269,", row));
+		Assert.Contains(output, row => row.Contains(",GB London,-0.1278,51.5074,ES Madrid,-3.7038,40.4168," + (to.Length - 1) + ","));
 		Assert.Contains(output, row => row.Contains(",ES Madrid,-3.7038,40.4168,GB London,-0.1278,51.5074,"));
 	}
 
@@ -71,13 +72,13 @@ public class RouteTests
 		Host.Run("SatelliteRouteScript setUpdateRate 2");
 		Host.Run("SatelliteRouteScript dropdownGo");
 		Host.Run("wait 4.5");
-		Assert.Equal(2, Play.Output().Length);
+		Assert.Equal(3, Play.Output().Length);
 		int hopsOverFive = route.LineRenderTo.positionCount;
 
 		Host.Run("SatelliteRouteScript setN 2");
 		Host.Run("wait 2.5");
 
-		Assert.Equal(3, Play.Output().Length);
+		Assert.Equal(4, Play.Output().Length);
 		Assert.True(route.LineRenderTo.positionCount > hopsOverFive);
 	}
 

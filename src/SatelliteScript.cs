@@ -31,7 +31,7 @@ public class SatelliteScript : MonoBehaviour
         upVectorOfOrbit = v3 / v3.magnitude;
 		
 		
-		float velocityKilometreSecond = 15.0f; //this is roughly 25,200 - average orbit speed
+		float meanMotion = 15.0f; //revolutions per day, roughly that of a low orbit
 		
 		bool tle_found = false;
 		
@@ -41,14 +41,13 @@ public class SatelliteScript : MonoBehaviour
 			
 			// Field 7 of a split TLE line two is the mean motion in revolutions per day, used here
 			// as the speed input.
-			velocityKilometreSecond = float.Parse(tle2[7], System.Globalization.CultureInfo.InvariantCulture);
+			meanMotion = float.Parse(tle2[7], System.Globalization.CultureInfo.InvariantCulture);
 			tle_found = true;
 		}
 		
 		// Dividing by 240 turns revolutions per day into degrees per second, since 360/86400 =
 		// 1/240.
-		var unitytle = (velocityKilometreSecond / 240);
-		speed = unitytle;//for 25,200 it gets like 4.84 - satsec/(40.684330*2PI)
+		speed = meanMotion / 240;//for 25,200 it gets like 4.84 - satsec/(40.684330*2PI)
 		GetComponentInChildren<Text>().text = data.oname + "\n" + data.alt.ToString() + "km\n" + "Orbit data available: " + tle_found.ToString();
     }
 

@@ -67,12 +67,12 @@ public class SatelliteRouteScript : MonoBehaviour
 		Vector3 vectA = (end-start);
 		Vector3 vectB = (point-start); 
 		
-		float distA = Vector3.Angle(vectA, vectB);
+		float angle = Vector3.Angle(vectA, vectB);
 		
 		Debug.DrawLine(start, start + Vector3.Normalize(vectA)*5, Color.blue, 2f);
 		Debug.DrawLine(start, start + Vector3.Normalize(vectB)*5, Color.red, 2f);
 		//the angle to some point from a start point relative to the angle of direction of end point
-		return distA; 
+		return angle; 
 	}
 	
 	
@@ -100,10 +100,6 @@ public class SatelliteRouteScript : MonoBehaviour
 		
 		lengthGCP = 0;
 		
-		Vector3 mid = (c.location + d.location)/2;
-		
-		// mid is computed but never used for the drawn path.
-		mid += Vector3.Normalize(Vector3.zero-mid)*1;
 		LineRenderGCP.positionCount = 200;
 		
 		float increments = 1.0f/LineRenderGCP.positionCount;
@@ -185,7 +181,7 @@ public class SatelliteRouteScript : MonoBehaviour
 			satellitesToCheck = (totalSatellites.OrderBy(t => customDistanceMask(t.transform.position, currentSatellite.transform.position))).Take(nClosest).ToArray(); //get all sats in that radius.
 			nextSatellite = (satellitesToCheck.OrderBy(t => calcAngle(currentSatellite.transform.position, t.transform.position, end.location))).ToArray()[0]; //add the angle check for next loop
 			
-			maxDistanceConnectable = Mathf.Abs(currentSatellite.data.alt / 10 / Mathf.Sin(((float) 40*(Mathf.PI/180)))); //recalc for next
+			maxDistanceConnectable = Mathf.Abs(currentSatellite.data.alt / 10 / Mathf.Sin((40*(Mathf.PI/180)))); //recalc for next
 			distanceToEnd = Vector3.Distance(currentSatellite.transform.position, end.location); //and again
 		}
 		
@@ -292,13 +288,13 @@ public class SatelliteRouteScript : MonoBehaviour
 		TextWriter tsw = new StreamWriter(fileName,true);
 		//time after start, time after button, start location, start long, start lat, end location, end long, end lat, hop count, gcp distance, route distance, time taken      
 		
-		int iDistance = Mathf.RoundToInt(totalDistance*10);
+		int routeDistance = Mathf.RoundToInt(totalDistance*10);
 		int gcpDistance = Mathf.RoundToInt(lengthGCP*10);
 		
 		// Delay in ms = km / 299792.45 km/s × 1000; for 10000 km it gives about 33.4.
-		float timeTaken = ((float)iDistance/((float)299792450)*1000000);
+		float timeTaken = ((float)routeDistance/299792450*1000000);
 		
-		tsw.WriteLine(Time.timeSinceLevelLoad.ToString(CultureInfo.InvariantCulture) + "," + timeSinceButton.ToString(CultureInfo.InvariantCulture) + "," + start.country+" "+start.name + "," + start.lng.ToString(CultureInfo.InvariantCulture) + "," + start.lat.ToString(CultureInfo.InvariantCulture) + "," + end.country+" "+end.name + "," + end.lng.ToString(CultureInfo.InvariantCulture) + "," + end.lat.ToString(CultureInfo.InvariantCulture) + "," + (satellitePoints.Count-1).ToString() + "," + gcpDistance + "," + iDistance + "," + timeTaken.ToString(CultureInfo.InvariantCulture));//write below header
+		tsw.WriteLine(Time.timeSinceLevelLoad.ToString(CultureInfo.InvariantCulture) + "," + timeSinceButton.ToString(CultureInfo.InvariantCulture) + "," + start.country+" "+start.name + "," + start.lng.ToString(CultureInfo.InvariantCulture) + "," + start.lat.ToString(CultureInfo.InvariantCulture) + "," + end.country+" "+end.name + "," + end.lng.ToString(CultureInfo.InvariantCulture) + "," + end.lat.ToString(CultureInfo.InvariantCulture) + "," + (satellitePoints.Count-1).ToString() + "," + gcpDistance + "," + routeDistance + "," + timeTaken.ToString(CultureInfo.InvariantCulture));//write below header
 		tsw.Close();
 		
 	}

@@ -21,10 +21,10 @@ public class SatelliteManager : MonoBehaviour
 		
 		
         GameObject temp = Instantiate(this.satellite, transform);
-        SatelliteScript eS = temp.GetComponent<SatelliteScript>();
+        SatelliteScript satelliteScript = temp.GetComponent<SatelliteScript>();
         satellite d = satellites[index];
 
-        eS.applyData(d);
+        satelliteScript.applyData(d);
     }
 
 
@@ -35,11 +35,10 @@ public class SatelliteManager : MonoBehaviour
 			fileContents = sr2.ReadToEnd();
 			sr2.Close();
 			
-			var sources = fileContents;
-			var removeRef = sources.IndexOf('[');		
-			var removeRef2 = sources.IndexOf(']');
+			var removeRef = fileContents.IndexOf('[');		
+			var removeRef2 = fileContents.IndexOf(']');
 			// Drops "[{" and "}]" around the array: two chars after '[' and one before ']'.
-			var arrayRemoved = sources.Substring(removeRef+2,removeRef2-(removeRef+2)-1); //buffer to remove all but contents
+			var arrayRemoved = fileContents.Substring(removeRef+2,removeRef2-(removeRef+2)-1); //buffer to remove all but contents
 			
 			// Splitting on "},{" assumes flat objects without nested braces or that sequence
 			// inside strings.

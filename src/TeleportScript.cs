@@ -10,13 +10,13 @@ public class TeleportScript : MonoBehaviour
 
     public void onIDEntered(string input)
     {
-        SatelliteScript[] eS = FindObjectsOfType<SatelliteScript>();
-        for (int i = 0; i < eS.Length; i++)
+        SatelliteScript[] satellites = FindObjectsOfType<SatelliteScript>();
+        for (int i = 0; i < satellites.Length; i++)
         {
-            if (eS[i].data.oname == input)
+            if (satellites[i].data.oname == input)
             {
                 print("Found: " + input);
-                playerCamera.transform.position = eS[i].transform.position;
+                playerCamera.transform.position = satellites[i].transform.position;
                 playerCamera.transform.LookAt(Vector3.zero);
                 // The camera is moved 15 units back from the satellite along its view toward the
                 // centre.

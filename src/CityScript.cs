@@ -177,19 +177,19 @@ public class CityScript : MonoBehaviour
 		string[] fullLines = fileContents.Split('\n'); //Split text into array of lines
 		// The final split element is skipped, which assumes the file ends with a newline; without
 		// one, the last city is lost.
-		string[][] headlessLines = new string[fullLines.Length-1][]; //New array of arrays, last line dropped
+		string[][] splitLines = new string[fullLines.Length-1][]; //New array of arrays, last line dropped
 		for(int i = 0; i < fullLines.Length-1; i++)
 		{
 			string[] seperator = { "\",\"" }; //Prepare for removal of seperators
 			// Each line is expected as quoted fields joined by "," with quotes, so a comma inside
 			// a field does not split it; the outer quotes are trimmed first.
 			string[] line = fullLines[i].Trim('"').Split(seperator, System.StringSplitOptions.None); //Actual spliting off commas using substring
-			headlessLines[i] = line;//Place into new jagged array
+			splitLines[i] = line;//Place into new jagged array
 		}
 		 
-		for (int i = 0; i < headlessLines.Length; i++)
+		for (int i = 0; i < splitLines.Length; i++)
 		{
-			string[] csvdata = headlessLines[i];
+			string[] csvdata = splitLines[i];
 			city c = new city();
 			c.name = csvdata[0];
 			c.lat = float.Parse(csvdata[1], CultureInfo.InvariantCulture);
